@@ -1,0 +1,23 @@
+namespace RennoRen.Convertor
+{
+    /// <summary>
+    /// Shows the tracking code, or "not sent" when it is 0 or below.
+    /// </summary>
+    public class TrackingConverter: IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+           // A null value makes long.Parse throw, so the bound value must always be a number.
+           var intValue=long.Parse(value?.ToString());
+            if (intValue > 0)
+                return $"کد رهگیری : {intValue}";
+
+            return "ارسال نشده";
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
