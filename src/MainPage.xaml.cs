@@ -57,32 +57,40 @@ public partial class MainPage : ContentPage
 		{
 			foreach (Message m in messagelist)
 			{
-				Result<MessageResult> result = await baseService.Post<MessageResult>(m, "/message");
-				if (result.Succeeded)
-				{
-					m.MessageId = result.Data.MessageId;
-					m.TrackingId = result.Data.TrackingId;
-					// Not awaited, so attachment lookup and upload may start before the update is
-					// written.
-					db.UpdateItemAsync(m);
-                    List<Attchment> att = await db.GetAttachment(m.Id);
-                    if (att != null && att.Count > 0)
-                    {
-                        foreach (Attchment a in att)
-                        {
-                            // Attachments are sent only after their message succeeds, since they
-                            // need the server-assigned IDs; a failed message leaves its
-                            // attachments queued.
-                            a.TrackingId = m.TrackingId;
-                            a.MessageId = m.MessageId;
-                            // The attachment upload result is never checked, so failures are not
-                            // retried here.
-                            Result<int> awr = await baseService.Post<int>(a, "/Attachments");
-                        }
-                    }
-                }
+				await SendMessage(baseService, db, m);
 			}
 		}
+	}
+
+	/// <summary>
+	/// Posts one stored request, then its attachments; false when the server did not take the
+	/// request, which then stays in the queue.
+	/// </summary>
+	internal static async Task<bool> SendMessage(IBaseService baseService, CitizenDataBase db, Message m)
+	{
+		Result<MessageResult> result = await baseService.Post<MessageResult>(m, "/message");
+		if (result.Succeeded)
+		{
+			m.MessageId = result.Data.MessageId;
+			m.TrackingId = result.Data.TrackingId;
+			await db.UpdateItemAsync(m);
+			List<Attchment> att = await db.GetAttachment(m.Id);
+			if (att != null && att.Count > 0)
+			{
+				foreach (Attchment a in att)
+				{
+					// Attachments are sent only after their message succeeds, since they
+					// need the server-assigned IDs; a failed message leaves its
+					// attachments queued.
+					a.TrackingId = m.TrackingId;
+					a.MessageId = m.MessageId;
+					// The attachment upload result is never checked, so failures are not
+					// retried here.
+					Result<int> awr = await baseService.Post<int>(a, "/Attachments");
+				}
+			}
+		}
+		return result.Succeeded;
 	}
     private async void recent_Tapped(object sender, TappedEventArgs e)
     {

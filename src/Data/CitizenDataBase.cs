@@ -86,8 +86,8 @@ namespace RennoRen.Data
         public async Task<int> SaveProfileAsync(Profile profile)
         {
             await Init();
-            // Id 0 means the profile was never saved: AutoIncrement is not set, so the insert
-            // stores the row with Id 0.
+            // Id 0 means the profile was never saved: the insert gives it a new Id through
+            // AutoIncrement, and later saves update that row.
             if (profile.Id == 0)
                 return await Database.InsertAsync(profile);
             return await Database.UpdateAsync(profile);

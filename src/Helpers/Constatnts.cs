@@ -14,10 +14,10 @@ namespace RennoRen.Helpers
         public const int CompanyId = 130;
 
         /// <summary>
-        /// Same host that BaseService builds its URLs from; changing this alone does not move those
-        /// calls.
+        /// Base address that BaseService builds its URLs from; a start may point it at another
+        /// server.
         /// </summary>
-        public const string ApiBaseAddress= "https://citizen-api.example/api";
+        public static string ApiBaseAddress= "https://citizen-api.example/api";
 
 
         public const string About = 

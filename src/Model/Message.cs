@@ -26,6 +26,7 @@ namespace RennoRen.Model
         public string Point { get; set; }
         public byte ConnectType { get; set; }
         public int CompId { get; set; }
+        public int GroupId { get; set; }
 
         /// <summary>
         /// True once the server has assigned a tracking code; rows with TrackingId 0 are the

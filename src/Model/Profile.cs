@@ -7,6 +7,7 @@ namespace RennoRen.Model
     /// </summary>
     public class Profile
     {
+        [PrimaryKey, AutoIncrement]
         public int Id { get; set; }
         public string FirstName { get; set; }
         public string LastName { get; set; }

@@ -1,3 +1,4 @@
+using RennoRen.Helpers;
 using RennoRen.Model;
 
 using System.Net.Http.Json;
@@ -76,7 +77,7 @@ namespace RennoRen.Services
             try
             {
                 var client = new HttpClient();
-                var request = new HttpRequestMessage(HttpMethod.Post,$"https://citizen-api.example/api{apiAddress}");
+                var request = new HttpRequestMessage(HttpMethod.Post,$"{Constatnts.ApiBaseAddress}{apiAddress}");
                 request.Content = CreateJsonContent(param);
 
                 var response = await client.SendAsync(request);
@@ -110,7 +111,7 @@ namespace RennoRen.Services
         /// </summary>
         public async Task<Result<T>> Get<T>(string apiAddress)
         {
-            string baseUrl = $"https://citizen-api.example/api{apiAddress}";
+            string baseUrl = $"{Constatnts.ApiBaseAddress}{apiAddress}";
             using HttpClient client = new();
 
             try

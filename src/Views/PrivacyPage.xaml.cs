@@ -1,4 +1,3 @@
-using RennoRen.BL;
 using Microsoft.Maui.Controls.Maps;
 using Microsoft.Maui.Maps;
 using System;

@@ -1,4 +1,3 @@
-using RennoRen.DAL;
 using RennoRen.Model;
 using RennoRen.Services;
 using Microsoft.Maui.Controls.Shapes;
