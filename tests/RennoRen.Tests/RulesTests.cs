@@ -5,12 +5,12 @@ using RennoRen.Model;
 
 namespace RennoRen.Tests;
 
-public class RulesTests
+public class RulesTests : PhoneTest
 {
     [Fact]
     public async Task LocalStoreKeepsProfileQueueAndAttachmentsApart()
     {
-        AppData.UseNewFolder();
+        NewPhone();
         var db = new CitizenDataBase();
 
         var profile = new Profile { FirstName = "Ali" };
