@@ -133,9 +133,14 @@ public class Phone
             case "back":
                 Run(() => ((IWindow)window).BackButtonClicked());
                 break;
-            case "map" when words.Length == 3 && screen.Draw(CurrentPage) != null && screen.Map is Map map:
+            case "map" when words.Length == 3:
+                screen.Draw(CurrentPage);
+                Map map = screen.Map;
                 var location = new Location(double.Parse(words[1], CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture));
-                Run(() => map.SendMapClicked(location));
+                if (map == null)
+                    output.WriteLine("no map on this page");
+                else
+                    Run(() => map.SendMapClicked(location));
                 break;
             case "tap" or "type" or "choose" or "scroll" when words.Length > 1 && int.TryParse(words[1], out int n):
                 screen.Draw(CurrentPage);
