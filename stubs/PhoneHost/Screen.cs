@@ -91,7 +91,7 @@ class Screen
 
     static IEnumerable<Element> Children(View view) => view switch
     {
-        Layout layout => layout.Children.OfType<Element>().OrderBy(c => c is BindableObject b ? Grid.GetRow(b) : 0),
+        Layout layout => layout.Children.OfType<Element>().OrderBy(Grid.GetRow),
         ContentView contentView => [contentView.Content],
         Border border => [border.Content as Element],
         ScrollView scroll => [scroll.Content],
