@@ -23,6 +23,7 @@ public class Phone
     {
         DispatcherProvider.SetCurrent(ui);
         DependencyService.Register<IFontNamedSizeService, FontSizes>();
+        PermissionDialogs.Allow();
     }
 
     readonly TextWriter output;

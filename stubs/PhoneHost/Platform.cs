@@ -1,8 +1,10 @@
 // Part of the phone stand-in: what a phone's platform layer gives the app (the UI thread, files,
-// camera and gallery, font sizes, alerts and handlers), each as small as the app's calls need.
+// camera and gallery, permissions, font sizes, alerts and handlers), each as small as the app's calls need.
 using System.Collections.Concurrent;
 using System.Reflection;
 using System.Reflection.Emit;
+using HarmonyLib;
+using Microsoft.Maui.ApplicationModel;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Dispatching;
@@ -144,6 +146,28 @@ class Camera : IMediaPicker
         il.Emit(OpCodes.Ret);
         type.DefineMethodOverride(open, baseOpen);
         return type.CreateType();
+    }
+}
+
+/// <summary>
+/// The permission dialogs: the person allows what the app asks, as on a phone. Plain net10.0 has
+/// no hook for them and its checks throw, so both are patched (Harmony) to answer Granted.
+/// </summary>
+static class PermissionDialogs
+{
+    public static void Allow()
+    {
+        var harmony = new Harmony("PhoneHost.Permissions");
+        var granted = new HarmonyMethod(typeof(PermissionDialogs).GetMethod(nameof(Granted), BindingFlags.NonPublic | BindingFlags.Static));
+        var permission = typeof(Permissions.BasePlatformPermission);
+        harmony.Patch(permission.GetMethod(nameof(Permissions.BasePlatformPermission.CheckStatusAsync)), prefix: granted);
+        harmony.Patch(permission.GetMethod(nameof(Permissions.BasePlatformPermission.RequestAsync)), prefix: granted);
+    }
+
+    static bool Granted(ref Task<PermissionStatus> __result)
+    {
+        __result = Task.FromResult(PermissionStatus.Granted);
+        return false;
     }
 }
 

@@ -62,11 +62,19 @@ public class JobTests : PhoneTest
         Start();
         NewRequest(Bridge, "here");
         Tap("ثبت موقعیت روی نقشه");
+        Assert.Contains("pin 36.01267,50.423678", Screen);
+        Assert.DoesNotContain("app error", Output.ToString());
+        Do("back");
+        Tap("ok.png");
+        Assert.Equal("36.01267,50.423678", Assert.Single(Server.Requests).Message.Point);
+
+        NewRequest(Bridge, "there");
+        Tap("ثبت موقعیت روی نقشه");
         Do("map 36.5 50.25");
         Assert.Contains("pin 36.5,50.25", Screen);
         Do("back");
         Tap("ok.png");
-        Assert.Equal("36.5,50.25", Assert.Single(Server.Requests).Message.Point);
+        Assert.Equal("36.5,50.25", Server.Requests[1].Message.Point);
     }
 
     [Fact]
