@@ -106,8 +106,8 @@ namespace RennoRen.Services
 
 
         /// <summary>
-        /// Only HttpRequestException is caught here; a JSON parse error or a timeout still reaches
-        /// the caller as an exception.
+        /// Any exception, including a JSON parse error or a timeout, becomes a failed Result, as in
+        /// Post.
         /// </summary>
         public async Task<Result<T>> Get<T>(string apiAddress)
         {
@@ -128,7 +128,7 @@ namespace RennoRen.Services
                     Succeeded = true
                 };
             }
-            catch (HttpRequestException ex)
+            catch (Exception ex)
             {
                 return Result<T>.Fail(ex.Message);
             }

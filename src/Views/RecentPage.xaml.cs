@@ -48,6 +48,12 @@ public partial class RecentPage : ContentPage
 
             }
         }
+        else
+        {
+            // A failed request gives its page back, so the next scroll asks for it again.
+            PageInedx--;
+            isLoading = false;
+        }
     }
 
     private void back_Tapped(object sender, TappedEventArgs e)

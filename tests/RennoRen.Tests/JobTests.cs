@@ -123,7 +123,14 @@ public class JobTests : PhoneTest
         Start();
         Tap("home_recent1.png");
         Assert.Contains("list: 10 items", Screen);
-        Do($"scroll {Number(Screen.Split('\n').First(l => l.Contains("list:")))}");
+        string list = Number(Screen.Split('\n').First(l => l.Contains("list:")));
+        // A load that fails while the server can't be reached is asked for again on the next scroll.
+        string address = Constatnts.ApiBaseAddress;
+        Constatnts.ApiBaseAddress = address + "/offline";
+        Do($"scroll {list}");
+        Constatnts.ApiBaseAddress = address;
+        Assert.Contains("list: 10 items", Screen);
+        Do($"scroll {list}");
         Assert.Contains("list: 12 items", Screen);
     }
 
