@@ -52,6 +52,17 @@ public partial class MainPage : ContentPage
 	private async void SendWaitingMessage()
 	{
 		var db = new CitizenDataBase();
+		// Attachments whose upload failed after the server took their request are sent again.
+		foreach (Attchment a in await db.GetWatingAttachments())
+		{
+			Message sent = await db.GetItemAsync(a.Mid);
+			if (sent == null || sent.TrackingId == 0)
+				continue;
+			a.TrackingId = sent.TrackingId;
+			a.MessageId = sent.MessageId;
+			if ((await baseService.Post<int>(a, "/Attachments")).Succeeded)
+				await db.UpdateAttachment(a);
+		}
 		List<Message> messagelist = await db.GetWatingItemsAsync();
 		if(messagelist!=null && messagelist.Count > 0)
 		{
@@ -84,9 +95,11 @@ public partial class MainPage : ContentPage
 					// attachments queued.
 					a.TrackingId = m.TrackingId;
 					a.MessageId = m.MessageId;
-					// The attachment upload result is never checked, so failures are not
-					// retried here.
+					// A sent attachment keeps the tracking code in its row; a failed one keeps 0
+					// and is sent again at the next start.
 					Result<int> awr = await baseService.Post<int>(a, "/Attachments");
+					if (awr.Succeeded)
+						await db.UpdateAttachment(a);
 				}
 			}
 		}

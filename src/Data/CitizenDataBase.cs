@@ -82,6 +82,20 @@ namespace RennoRen.Data
             await Init();
             return await Database.InsertAsync(attchment);
         }
+        public async Task<int> UpdateAttachment(Attchment attchment)
+        {
+            await Init();
+            return await Database.UpdateAsync(attchment);
+        }
+
+        /// <summary>
+        /// Returns attachments not yet taken by the server (TrackingId 0 in their row).
+        /// </summary>
+        public async Task<List<Attchment>> GetWatingAttachments()
+        {
+            await Init();
+            return await Database.Table<Attchment>().Where(x => x.TrackingId == 0).ToListAsync();
+        }
 
         public async Task<int> SaveProfileAsync(Profile profile)
         {

@@ -26,13 +26,21 @@ public class JobTests : PhoneTest
         NewPhone();
         Wait(Db.SaveItemAsync(new Message { Id = 5, Note = "waiting", CompId = 130 }));
         Wait(Db.SaveAttachment(new Attchment { Mid = 5, Data = [1, 2, 3], Filename = "a.jpg" }));
+        // A request the server took earlier whose attachment upload failed.
+        PostToServer("taken");
+        Message taken = Server.Requests[0].Message;
+        Wait(Db.SaveItemAsync(new Message { Id = 6, MessageId = taken.MessageId, TrackingId = taken.TrackingId, CompId = 130 }));
+        Wait(Db.SaveAttachment(new Attchment { Mid = 6, Data = [4], Filename = "b.jpg" }));
         Start();
 
         Message row = Wait(Db.GetItemAsync(5));
-        var held = Assert.Single(Server.Requests);
+        Assert.Equal(2, Server.Requests.Count);
+        var held = Server.Requests[1];
         Assert.Equal(held.Message.MessageId, row.MessageId);
         Assert.Equal(held.Message.TrackingId, row.TrackingId);
         Assert.Equal([1, 2, 3], Assert.Single(held.Attachments).Data);
+        Assert.Equal([4], Assert.Single(Server.Requests[0].Attachments).Data);
+        Assert.Empty(Wait(Db.GetWatingAttachments()));
     }
 
     [Fact]
