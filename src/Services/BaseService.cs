@@ -76,11 +76,11 @@ namespace RennoRen.Services
         {
             try
             {
-                var client = new HttpClient();
-                var request = new HttpRequestMessage(HttpMethod.Post,$"{Constatnts.ApiBaseAddress}{apiAddress}");
+                using var client = new HttpClient();
+                using var request = new HttpRequestMessage(HttpMethod.Post,$"{Constatnts.ApiBaseAddress}{apiAddress}");
                 request.Content = CreateJsonContent(param);
 
-                var response = await client.SendAsync(request);
+                using var response = await client.SendAsync(request);
                 // A non-success status throws here and becomes a failed Result carrying the
                 // exception message.
                 response.EnsureSuccessStatusCode();
