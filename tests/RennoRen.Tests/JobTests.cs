@@ -216,9 +216,13 @@ public class JobTests : PhoneTest
         Assert.Contains("entFirstName: \"Sara\"", Screen);
         Assert.Contains("pickGender: \"زن\"", Screen);
         Assert.Contains("entEmail: \"sara@example.org\"", Screen);
+        Type("entFirstName", "Sima");
+        Tap("ok.png");
+        Tap("<icon E7FD>");
+        Assert.Contains("entFirstName: \"Sima\"", Screen);
         Do("back");
         Tap("home_add1.png");
-        Assert.Contains("entCitName: \"Sara Ahmadi\"", Screen);
+        Assert.Contains("entCitName: \"Sima Ahmadi\"", Screen);
         Assert.Contains("entMobile: \"0935\"", Screen);
     }
 
