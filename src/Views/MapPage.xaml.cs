@@ -1,3 +1,4 @@
+using RennoRen.Helpers;
 using RennoRen.Services;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls.Maps;
@@ -35,8 +36,8 @@ public partial class MapPage : ContentPage
         // exactly zero, and the fixed default is used instead.
         if ( baseService.Lat == 0)
         {
-            Lat = 36.012670;
-            Lon = 50.423678;
+            Lat = Constatnts.lat;
+            Lon = Constatnts.lon;
         }
         else
         {
@@ -79,7 +80,7 @@ public partial class MapPage : ContentPage
         // point was loaded, so the pin may start off screen.
         map.MoveToRegion(
               MapSpan.FromCenterAndRadius(
-              new Location(36.012670, 50.423678),
+              new Location(Constatnts.lat, Constatnts.lon),
           Distance.FromKilometers(1)));
 
         Pin p = new()

@@ -1,3 +1,4 @@
+using RennoRen.Helpers;
 using RennoRen.Model;
 using RennoRen.Services;
 using System.Collections.ObjectModel;
@@ -20,7 +21,7 @@ public partial class RecentPage : ContentPage
     }
     async void Init()
     {
-        Result<List<SomeMessage>>  result = await baseService.Get<List<SomeMessage>>($"/message?StartIndex={PageInedx}&MaxIndexRow={ItemCount}&CompID={130}");
+        Result<List<SomeMessage>>  result = await baseService.Get<List<SomeMessage>>($"/message?StartIndex={PageInedx}&MaxIndexRow={ItemCount}&CompID={Constatnts.CompanyId}");
         if (result != null && result.Succeeded)
         {
             result.Data.ForEach(List.Add);
@@ -31,7 +32,7 @@ public partial class RecentPage : ContentPage
     {
         // Advances before the request, so the first call here asks for StartIndex 1.
         PageInedx++;
-        var result = await baseService.Get<List<SomeMessage>>($"/message?StartIndex={PageInedx}&MaxIndexRow={ItemCount}&CompID={130}");
+        var result = await baseService.Get<List<SomeMessage>>($"/message?StartIndex={PageInedx}&MaxIndexRow={ItemCount}&CompID={Constatnts.CompanyId}");
         if (result != null && result.Succeeded)
         {
             if (result.Data.Count > 0)

@@ -1,3 +1,4 @@
+using RennoRen.Helpers;
 using RennoRen.Model;
 using RennoRen.Services;
 using Microsoft.Maui.Controls.Shapes;
@@ -23,9 +24,9 @@ public partial class TrackingPage : ContentPage
 
     private async void track()
     {
-        // Both the typed code and the fixed 130 go straight into the request path; the code is not
+        // Both the typed code and the company id go straight into the request path; the code is not
         // checked or trimmed first, so an empty box produces a path with an empty segment.
-        var resp = await baseService.Get<Tracking>($"/Tracking/{entTrak.Text}/{130}");
+        var resp = await baseService.Get<Tracking>($"/Tracking/{entTrak.Text}/{Constatnts.CompanyId}");
 
         // A failed call means the server could not be reached, while success with no data means
         // the code is unknown; each case hides all four result rows and shows enyError.
