@@ -25,14 +25,14 @@ public partial class MainPage : ContentPage
     private void UpdateBoxHeight()
     {
         var displayInfo = DeviceDisplay.MainDisplayInfo;
-        // Width, not height, is used: half the screen width in device-independent units, so two
-        // tiles fit side by side per row. E.g. 1080 px at density 2.75 gives about 196.
-        double screenHeight = displayInfo.Width / displayInfo.Density/2;
+        // Half the screen width in device-independent units, so two tiles fit side by side per
+        // row. E.g. 1080 px at density 2.75 gives about 196.
+        double halfScreenWidth = displayInfo.Width / displayInfo.Density/2;
 
         // Tiles keep a 2:3 height-to-width ratio; the 300 defaults only hold until this first
         // runs.
-        BoxHeight = screenHeight * 0.66; // Adjust as needed
-        BoxWidth = screenHeight; // Adjust as needed
+        BoxHeight = halfScreenWidth * 0.66; // Adjust as needed
+        BoxWidth = halfScreenWidth; // Adjust as needed
         OnPropertyChanged(nameof(BoxHeight));
         OnPropertyChanged(nameof(BoxWidth));
     }

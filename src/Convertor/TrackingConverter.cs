@@ -8,9 +8,9 @@ namespace RennoRen.Convertor
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
            // A null value makes long.Parse throw, so the bound value must always be a number.
-           var intValue=long.Parse(value?.ToString());
-            if (intValue > 0)
-                return $"کد رهگیری : {intValue}";
+           var trackingId=long.Parse(value?.ToString());
+            if (trackingId > 0)
+                return $"کد رهگیری : {trackingId}";
 
             return "ارسال نشده";
         }

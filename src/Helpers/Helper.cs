@@ -23,23 +23,20 @@ namespace RennoRen.Helpers
             if (date.Contains("/"))
             { 
                 string[] splitDate= date.Split('/');
-                System.Globalization.PersianCalendar pc1 = new System.Globalization.PersianCalendar();
-                DateTime M_Date = new DateTime(int.Parse(splitDate[0]), int.Parse(splitDate[1]), int.Parse(splitDate[2]), pc1);
-                return M_Date;
+                System.Globalization.PersianCalendar persianCalendar = new System.Globalization.PersianCalendar();
+                return new DateTime(int.Parse(splitDate[0]), int.Parse(splitDate[1]), int.Parse(splitDate[2]), persianCalendar);
             }
             if (date.Contains("\\"))
             {
                 string[] splitDate = date.Split('\\');
-                System.Globalization.PersianCalendar pc1 = new System.Globalization.PersianCalendar();
-                DateTime M_Date = new DateTime(int.Parse(splitDate[0]), int.Parse(splitDate[1]), int.Parse(splitDate[2]), pc1);
-                return M_Date;
+                System.Globalization.PersianCalendar persianCalendar = new System.Globalization.PersianCalendar();
+                return new DateTime(int.Parse(splitDate[0]), int.Parse(splitDate[1]), int.Parse(splitDate[2]), persianCalendar);
             }
             if (date.Contains("-"))
             {
                 string[] splitDate = date.Split('-');
-                System.Globalization.PersianCalendar pc1 = new System.Globalization.PersianCalendar();
-                DateTime M_Date = new DateTime(int.Parse(splitDate[0]), int.Parse(splitDate[1]), int.Parse(splitDate[2]), pc1);
-                return M_Date;
+                System.Globalization.PersianCalendar persianCalendar = new System.Globalization.PersianCalendar();
+                return new DateTime(int.Parse(splitDate[0]), int.Parse(splitDate[1]), int.Parse(splitDate[2]), persianCalendar);
             }
             // A string with none of the separators gives DateTime.MinValue rather than an error.
             return default;
@@ -60,16 +57,14 @@ namespace RennoRen.Helpers
         /// </summary>
         public static byte[] ToByteArray(this Stream stream)
         {
-            byte[] array;
-            using (var memStream = new BufferedStream(stream))
+            using (var bufferedStream = new BufferedStream(stream))
             {
                 using (var ms = new MemoryStream())
                 {
-                    memStream.CopyTo(ms);
-                    array = ms.ToArray();
+                    bufferedStream.CopyTo(ms);
+                    return ms.ToArray();
                 }
             }
-            return array;
         }
 
     }

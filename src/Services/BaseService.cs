@@ -111,12 +111,11 @@ namespace RennoRen.Services
         /// </summary>
         public async Task<Result<T>> Get<T>(string apiAddress)
         {
-            string baseUrl = $"{Constatnts.ApiBaseAddress}{apiAddress}";
             using HttpClient client = new();
 
             try
             {
-                HttpResponseMessage response = await client.GetAsync(baseUrl);
+                HttpResponseMessage response = await client.GetAsync($"{Constatnts.ApiBaseAddress}{apiAddress}");
                 response.EnsureSuccessStatusCode();
 
                 string json = await response.Content.ReadAsStringAsync();

@@ -57,9 +57,7 @@ public partial class MapPage : ContentPage
     {
         base.OnAppearing();
 
-        var status = PermissionStatus.Unknown;
-
-        status =  await Permissions
+        var status = await Permissions
           .CheckStatusAsync<Permissions.LocationWhenInUse>();
 
         // Only ask when not already granted, so a user who already allowed access sees no dialog.
