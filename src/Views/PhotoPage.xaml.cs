@@ -11,7 +11,7 @@ public partial class PhotoPage : ContentPage
 	private readonly IBaseService baseService;
 	public ObservableCollection<CalretroAttchmentDB> list { get; set; }
 	public string Test { get; set; }
-	public PhotoPage(RennoRen.Services.IBaseService baseService)
+	public PhotoPage(IBaseService baseService)
 	{
 		InitializeComponent();
 		// The page binds to itself so the template's list binding resolves to the property below.
