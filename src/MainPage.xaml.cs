@@ -56,12 +56,8 @@ public partial class MainPage : ContentPage
 		foreach (Attchment a in await db.GetWatingAttachments())
 		{
 			Message sent = await db.GetItemAsync(a.Mid);
-			if (sent == null || sent.TrackingId == 0)
-				continue;
-			a.TrackingId = sent.TrackingId;
-			a.MessageId = sent.MessageId;
-			if ((await baseService.Post<int>(a, "/Attachments")).Succeeded)
-				await db.UpdateAttachment(a);
+			if (sent != null && sent.TrackingId != 0)
+				await SendAttachment(baseService, db, a, sent);
 		}
 		List<Message> messagelist = await db.GetWatingItemsAsync();
 		if(messagelist!=null && messagelist.Count > 0)
@@ -93,17 +89,24 @@ public partial class MainPage : ContentPage
 					// Attachments are sent only after their message succeeds, since they
 					// need the server-assigned IDs; a failed message leaves its
 					// attachments queued.
-					a.TrackingId = m.TrackingId;
-					a.MessageId = m.MessageId;
-					// A sent attachment keeps the tracking code in its row; a failed one keeps 0
-					// and is sent again at the next start.
-					Result<int> awr = await baseService.Post<int>(a, "/Attachments");
-					if (awr.Succeeded)
-						await db.UpdateAttachment(a);
+					await SendAttachment(baseService, db, a, m);
 				}
 			}
 		}
 		return result.Succeeded;
+	}
+
+	/// <summary>
+	/// Posts one attachment with its request's server IDs; a sent one keeps the tracking code in
+	/// its row, a failed one keeps 0 and is sent again at the next start.
+	/// </summary>
+	private static async Task SendAttachment(IBaseService baseService, CitizenDataBase db, Attchment a, Message m)
+	{
+		a.TrackingId = m.TrackingId;
+		a.MessageId = m.MessageId;
+		Result<int> awr = await baseService.Post<int>(a, "/Attachments");
+		if (awr.Succeeded)
+			await db.UpdateAttachment(a);
 	}
     private async void recent_Tapped(object sender, TappedEventArgs e)
     {
